@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Mono
+{
+    /// <summary>
+    /// Kinds of effect the effect manager can play.
+    /// </summary>
+    public enum FxType
+    {
+        Spawn,
+    }
+}
