@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Assets.Scripts.Localization;
 using Assets.Scripts.DataHolders;
-using Assets.Scripts.Menu;
+using static Assets.Scripts.Menu;
 using Assets.Scripts;
 using Assets.Scripts.Achievments;
 using Assets.Scripts.NetworkClasses;

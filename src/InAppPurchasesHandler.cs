@@ -248,6 +248,7 @@ public class InAppPurchasesHandler : MonoBehaviour
         {
             if (callback != null)
                 callback(false, NOSEC.TRANSACTION_SERVICE_BUSY, MSDK.msdk_TransactionStatus.TRS_Failed);
+            return;
         }
         _isBusy = true;
 
@@ -262,6 +263,7 @@ public class InAppPurchasesHandler : MonoBehaviour
         {
             if (callback != null)
                 callback(false, NOSEC.TRANSACTION_SERVICE_BUSY, MSDK.msdk_TransactionStatus.TRS_Failed);
+            return;
         }
         _isBusy = true;
 

@@ -1,3 +1,5 @@
+using System.Timers;
+
 namespace Assets.Scripts
 {
     /// <summary>
@@ -305,7 +307,11 @@ namespace Assets.Scripts
         ShopRemoveChestPack,
         ShopAddChestPack,
         CinematicIntroductionStart,
-        CinematicIntroductionEnd
+        CinematicIntroductionEnd,
+        ResultScreenWin,
+        ResultScreenLose,
+        ResultScreenWinAppear,
+        ResultScreenLoseAppear
     }
     public enum GameState
     {

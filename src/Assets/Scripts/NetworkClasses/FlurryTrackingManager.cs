@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using System.Collections.Generic;
-using Assets.Scripts.Menu;
+using static Assets.Scripts.Menu;
 using Assets.Scripts.Localization;
 using Assets.Scripts.NetworkClasses;
 using System.Text.RegularExpressions;

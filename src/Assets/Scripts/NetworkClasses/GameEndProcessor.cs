@@ -1,6 +1,7 @@
 using System;
 using NodeMessaging.Remote;
 using UnityEngine;
+using Object = System.Object;
 using Random = System.Random;
 using Assets.Scripts.DataHolders;
 using Assets.Scripts.Localization;

@@ -1,5 +1,3 @@
-using Assets.Scripts.Core.ArenaNetworking;
-
 using UnityEngine;
 using UnityEngine.UI;
 

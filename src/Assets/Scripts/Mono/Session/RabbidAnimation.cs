@@ -1,9 +1,5 @@
 using UnityEngine;
 
-using Assets.Scripts.Core.ArenaGame;
-
-using Assets.Scripts.Mono.Particles;
-
 namespace Assets.Scripts.Mono.Session
 {
     /// <summary>

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Mono.Common
+{
+    /// <summary>
+    /// Base of the menu panels and end-game screens.
+    /// </summary>
+    public abstract class UIBase : MonoBehaviour
+    {
+    }
+}
