@@ -95,6 +95,7 @@ namespace Tests
         {
             NodeProfile profile = StartGame();
             Find<NotificationConfig>().AcceptToReceiveNotifications();
+            Engine.RunFrames(2);
             profile.IsCurrentQuestDayCompleted = true;
 
             Engine.SendApplicationPause(true);

@@ -9,8 +9,8 @@ using Assets.Scripts.NetworkClasses;
 namespace NodeMessaging.Remote
 {
     /// <summary>
-    /// One answer of the game server. A request that could not reach the server answers
-    /// CONNECTION_DOWN with the exception that stopped it.
+    /// One answer of the game server. A request that could not reach the server, or whose answer
+    /// was cut off, answers CONNECTION_DOWN with the exception that stopped it.
     /// </summary>
     public class NodeAnswer
     {
@@ -47,7 +47,7 @@ namespace NodeMessaging.Remote
                 HttpResponseMessage response = await Http.PostAsync(Config.getCurrent().serverUrl + path, content);
                 answer = JsonSerializer.Deserialize<NodeAnswer>(await response.Content.ReadAsStringAsync(), Options);
             }
-            catch (HttpRequestException e)
+            catch (Exception e) when (e is HttpRequestException || e is JsonException)
             {
                 answer = new NodeAnswer { errorCode = (int)NOSEC.CONNECTION_DOWN, errorMessage = e.Message, exception = e };
             }
