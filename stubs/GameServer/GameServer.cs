@@ -79,6 +79,8 @@ namespace GameServer
                     answer = Answer(context.Request.Url.AbsolutePath.Trim('/'), JsonNode.Parse(body).AsObject());
                 byte[] bytes = Encoding.UTF8.GetBytes(answer.ToJsonString());
                 context.Response.ContentType = "application/json";
+                // No connection outlives its answer, so a restarted server gets only new ones.
+                context.Response.KeepAlive = false;
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 context.Response.Close();
             }

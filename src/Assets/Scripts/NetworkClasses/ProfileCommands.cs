@@ -48,6 +48,7 @@ namespace Assets.Scripts.NetworkClasses
     {
         public string ProductId { get; set; }
 
+        [JsonIgnore]
         public override Type OutputType
         {
             get { return typeof(PrimaryTradeInitOutput); }
@@ -60,6 +61,7 @@ namespace Assets.Scripts.NetworkClasses
         public string TransactionId { get; set; }
         public string PurchaseNumber { get; set; }
 
+        [JsonIgnore]
         public override Type OutputType
         {
             get { return typeof(PrimaryTradeExecOutput); }
