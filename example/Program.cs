@@ -17,11 +17,13 @@ namespace Example
     {
         public static void Main()
         {
+            // A first start on this device: nothing saved yet.
             string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-example");
+            if (Directory.Exists(persistentDataPath))
+                Directory.Delete(persistentDataPath, true);
             Engine.Reset(persistentDataPath);
-            int port = new Uri(Config.getCurrent().serverUrl).Port;
 
-            using (new GameServer.GameServer(port, BuildInfo.VERSION, BuildInfo.REGION))
+            using (new GameServer.GameServer(Config.getCurrent().serverUrl, BuildInfo.VERSION, BuildInfo.REGION))
             {
                 Scene.Build();
                 Engine.RunUntil(() => Menu.ClientProfileSession.Profile != null);
@@ -43,7 +45,7 @@ namespace Example
             Print("Start against a server that serves region EU only");
             Engine.Reset(persistentDataPath);
             Menu.ClientProfileSession = new ProfileSession();
-            using (new GameServer.GameServer(port, BuildInfo.VERSION, "EU"))
+            using (new GameServer.GameServer(Config.getCurrent().serverUrl, BuildInfo.VERSION, "EU"))
             {
                 Scene.Build();
                 Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<GenericPopup>() != null);

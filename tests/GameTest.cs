@@ -31,14 +31,9 @@ namespace Tests
             MSDK.FacebookStories.Clear();
         }
 
-        protected static int Port
-        {
-            get { return new Uri(Config.getCurrent().serverUrl).Port; }
-        }
-
         protected void StartServer(string region = BuildInfo.REGION)
         {
-            Server = new GameServer.GameServer(Port, BuildInfo.VERSION, region);
+            Server = new GameServer.GameServer(Config.getCurrent().serverUrl, BuildInfo.VERSION, region);
         }
 
         protected NodeProfile StartGame()

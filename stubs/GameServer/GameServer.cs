@@ -1,5 +1,5 @@
 // Stand-in for the game server (metadata, guest login, profile commands, leaderboard, store trades):
-// a small HTTP service on 127.0.0.1. The host gives it the port from the game's settings, and the
+// a small HTTP service at the address of the game's settings, which the host hands it with the
 // build version and region it accepts. Every answer is {"errorCode", "errorMessage", "data"}.
 using System;
 using System.Collections.Generic;
@@ -36,7 +36,7 @@ namespace GameServer
         private readonly List<JsonObject> _catalogue;
         private readonly Dictionary<string, JsonObject> _trades = new Dictionary<string, JsonObject>();
 
-        public GameServer(int port, string version, string region)
+        public GameServer(string url, string version, string region)
         {
             _version = version;
             _region = region;
@@ -45,7 +45,7 @@ namespace GameServer
             string[] names = { "Ayla", "Borin", "Cass", "Dune", "Esko", "Fenn", "Gale", "Hale" };
             for (int i = 0; i < names.Length; i++)
                 _players.Add(NewPlayer(names[i], names[i], 2 + i * 2, 4 - i % 4));
-            _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            _listener.Prefixes.Add(url);
             _listener.Start();
             Task.Run(Serve);
         }
@@ -94,7 +94,7 @@ namespace GameServer
                     return Error(INVALID_REGION, "Region not served");
                 if ((string)request["version"] != _version)
                     return Error(UNKNOWN_VERSION, "Unknown version");
-                return Data(new JsonObject { ["farm"] = "127.0.0.1", ["environment"] = "stand-in" });
+                return Data(new JsonObject { ["version"] = _version, ["region"] = _region });
             }
             if (path == "login")
                 return Login(request);
@@ -145,7 +145,6 @@ namespace GameServer
                     rewards.Add((int)data["levelUpRewardId"]);
                     return Data(null);
                 case "NotifyTutorialMissionEnd":
-                    player["tutorialMissions"].AsArray().Add(data.DeepClone());
                     if ((string)data["result"] == "Win")
                     {
                         foreach (var key in new[] { "level", "xpInLevel", "globalXp" })
@@ -235,7 +234,6 @@ namespace GameServer
                 isCurrentQuestDayCompleted = false,
                 publicData = new Dictionary<string, bool>(),
                 collectedRewards = new int[0],
-                tutorialMissions = new object[0],
                 counters = new { totalCoins = 0, totalCraftCurrency = 0, packsBought = 0, firstConnectionTimeStamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds() }
             };
             return JsonSerializer.SerializeToNode(profile, Options).AsObject();
