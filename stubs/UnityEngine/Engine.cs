@@ -350,23 +350,9 @@ namespace UnityEngine
             {
                 foreach (var field in type.GetFields(AnyInstance | BindingFlags.DeclaredOnly))
                 {
-                    object value = field.GetValue(component);
-                    Object target = value as Object;
+                    Object target = field.GetValue(component) as Object;
                     if (target is object && map.ContainsKey(target))
-                    {
                         field.SetValue(component, map[target]);
-                    }
-                    else if (value is Array && typeof(Object).IsAssignableFrom(field.FieldType.GetElementType()))
-                    {
-                        var array = (Array)((Array)value).Clone();
-                        for (int i = 0; i < array.Length; i++)
-                        {
-                            var item = (Object)array.GetValue(i);
-                            if (item is object && map.ContainsKey(item))
-                                array.SetValue(map[item], i);
-                        }
-                        field.SetValue(component, array);
-                    }
                 }
             }
         }

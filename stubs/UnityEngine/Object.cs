@@ -75,11 +75,6 @@ namespace UnityEngine
         {
             return RuntimeHelpers.GetHashCode(this);
         }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
     }
 
     public sealed class GameObject : Object
@@ -87,10 +82,6 @@ namespace UnityEngine
         internal readonly List<Component> _components = new List<Component>();
         internal bool _activeSelf = true;
         internal bool _isAsset;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -210,11 +201,6 @@ namespace UnityEngine
                 Stop(coroutine);
         }
 
-        public void StopCoroutine(Coroutine coroutine)
-        {
-            Stop(coroutine);
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var coroutine in _coroutines.ToList())
@@ -263,7 +249,7 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        private readonly Stack<IEnumerator> _routines = new Stack<IEnumerator>();
+        private readonly IEnumerator _routine;
         private object _wait;
         private float _resumeTime;
         private int _frame;
@@ -273,19 +259,18 @@ namespace UnityEngine
 
         internal Coroutine(IEnumerator routine, string methodName)
         {
-            _routines.Push(routine);
+            _routine = routine;
             MethodName = methodName;
         }
 
+        /// <summary>
+        /// Null waits for the next frame, WaitForSeconds for the stand-in clock.
+        /// </summary>
         internal bool IsReady()
         {
             if (_frame == Time.frameCount)
                 return false;
-            if (_wait is WaitForSeconds)
-                return Time.time >= _resumeTime;
-            if (_wait is Coroutine)
-                return ((Coroutine)_wait).Done;
-            return true;
+            return !(_wait is WaitForSeconds) || Time.time >= _resumeTime;
         }
 
         /// <summary>
@@ -293,26 +278,13 @@ namespace UnityEngine
         /// </summary>
         internal bool Step()
         {
-            while (_routines.Count > 0)
-            {
-                IEnumerator top = _routines.Peek();
-                if (!top.MoveNext())
-                {
-                    _routines.Pop();
-                    continue;
-                }
-                if (top.Current is IEnumerator)
-                {
-                    _routines.Push((IEnumerator)top.Current);
-                    continue;
-                }
-                _wait = top.Current;
-                _frame = Time.frameCount;
-                if (_wait is WaitForSeconds)
-                    _resumeTime = Time.time + ((WaitForSeconds)_wait).Seconds;
-                return true;
-            }
-            return false;
+            if (!_routine.MoveNext())
+                return false;
+            _wait = _routine.Current;
+            _frame = Time.frameCount;
+            if (_wait is WaitForSeconds)
+                _resumeTime = Time.time + ((WaitForSeconds)_wait).Seconds;
+            return true;
         }
     }
 

@@ -18,7 +18,6 @@ namespace Assets.Scripts.DataHolders
     {
         public int Id;
         public CharacterClassType Class;
-        public CardRarity Rarity;
 
         public string Name
         {

@@ -40,6 +40,5 @@ namespace Assets.Scripts.DataHolders
     public class TaskRewardParameterHolder
     {
         public RewardType RewardType;
-        public int Amount;
     }
 }

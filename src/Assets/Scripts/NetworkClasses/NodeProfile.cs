@@ -109,7 +109,6 @@ namespace Assets.Scripts.NetworkClasses
     {
         public int[] level;
         public int[] xpInLevel;
-        public int[] globalXp;
     }
 
     public class TrackingCounterData
