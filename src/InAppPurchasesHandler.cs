@@ -53,8 +53,8 @@ public class InAppPurchasesHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// One slot shared by executePurchase and checkPendingPurchase. The latest caller replaces the
-    /// earlier one, and sendCallback invokes whichever is stored.
+    /// One slot shared by executePurchase and checkPendingPurchase. A caller arriving while busy is
+    /// answered at once and does not replace it; sendCallback invokes the stored one.
     /// </summary>
     private Action<bool, NOSEC, MSDK.msdk_TransactionStatus> callback;
 
@@ -358,6 +358,9 @@ public class InAppPurchasesHandler : MonoBehaviour
         // Status 1 is set by PrimaryTradeInitializedHandler. 60 polls of 0.25 s allow about 15 s.
         while (pst.status != 1)
         {
+            // 204: PrimaryTradeInitializedHandler has already answered the refusal.
+            if (pst.status == 204)
+                yield break;
             yield return new WaitForSeconds(0.25f);
             if (++loop > 60)
             {
@@ -553,6 +556,8 @@ public class InAppPurchasesHandler : MonoBehaviour
                 // s.
                 while (pst.status != 1)
                 {
+                    if (pst.status == 204)
+                        yield break;
                     yield return new WaitForSeconds(0.25f);
                     if (++loop > 60)
                     {
@@ -661,6 +666,7 @@ public class InAppPurchasesHandler : MonoBehaviour
             }
             else
             {
+                _pendingTransaction.status = 204;
                 sendCallback(false, NOSEC.TRANSACTION_FAILED, "Transaction failed: No task output.", MSDK.msdk_TransactionStatus.TRS_Error);
             }
         }

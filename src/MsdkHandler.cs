@@ -52,7 +52,8 @@ public class MsdkHandler : MonoBehaviour
 
     public void CreateLocalNotification(string title, string message, int seconds, int badgeNumber, int notificationId)
     {
-        _localNotificationHandler.SetLocalNotification(title, message, (uint)seconds);
+        // A trigger hour already past today is handed on as no delay.
+        _localNotificationHandler.SetLocalNotification(title, message, (uint)Math.Max(seconds, 0));
     }
 
     public void CancelAllLocalNotifications()

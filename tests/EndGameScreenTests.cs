@@ -5,6 +5,8 @@ using Assets.Scripts.Mono;
 using Assets.Scripts.Mono.Common;
 using Assets.Scripts.Mono.Session;
 using Assets.Scripts.Mono.Session.EndGame;
+using Assets.Scripts.NetworkClasses;
+using NodeMessaging.Remote;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -179,9 +181,14 @@ namespace Tests
         }
 
         [Fact]
-        public void CharacterUnlocked_ColoursEachClassFromTheProfile_AndMovesTheShineToTheNewClass()
+        public void CharacterUnlocked_AfterMission3_ColoursEachClassFromTheProfile_AndMovesTheShineToTheNewClass()
         {
-            StartGame();
+            NodeProfile profile = StartGame();
+            Menu.CurrentGameMode = GameMode.Tutorial;
+            Menu.CurrentTutorialMissionStartedArgs = new TutorialMissionStartedArgs { MissionNumber = 3 };
+            new GameEndProcessor(new NodeSession(profile, new NodeProfile())).Execute(ActorType.Player1, CharacterClassType.Ninja,
+                CharacterClassType.Knight, new GameLostArgs(), 0, 0);
+            Assert.True(Engine.RunUntil(() => Menu.ClientProfileSession.IsCharacterClassUnlocked(CharacterClassType.Knight)));
             _root = new GameObject("CharacterUnlocked");
             _root.SetActive(false);
             var module = _root.AddComponent<CharacterUnlockedModule>();
@@ -206,7 +213,7 @@ namespace Tests
             Image[] backgrounds = areas.Select(a => a.transform.GetChild(1).GetComponent<Image>()).ToArray();
             Assert.Equal(new[] { "Ninja", "Knight", "Wizard" }, avatars.Select(a => a.sprite.name));
             Assert.Equal(new[] { Color.white, Color.green, Color.grey }, backgrounds.Select(b => b.color));
-            Assert.Equal(new[] { Color.white, Color.grey, Color.grey }, avatars.Select(a => a.color));
+            Assert.Equal(new[] { Color.white, Color.white, Color.grey }, avatars.Select(a => a.color));
             Assert.Equal(areas[1].transform.position, shine.transform.position);
         }
     }

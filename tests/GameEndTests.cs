@@ -60,11 +60,34 @@ namespace Tests
             Assert.Equal(GameResult.Lose, _results[1].Result);
 
             Engine.RunFrames(5);
-            Assert.Equal(2, LogInAgain().Secured.level[Ninja]);
+            Assert.Contains(CharacterClassType.Knight, profile.UnlockedClasses);
+            NodeProfile again = LogInAgain();
+            Assert.Equal(2, again.Secured.level[Ninja]);
+            Assert.Contains(CharacterClassType.Knight, again.UnlockedClasses);
             NodeProfileEventArgs collectAgain = null;
             Menu.ClientProfileSession.RequestProfileCommand(new CollectLevelRewardProfileCommand { LevelUpRewardId = 501 }, (sender, args) => collectAgain = args);
             Assert.True(Engine.RunUntil(() => collectAgain != null));
             Assert.Equal((int)NOSEC.INVALID_REWARD_CLAIM, collectAgain.errorCode);
+        }
+
+        [Fact]
+        public void TwoTutorialWinsInARow_CarryTheXp_AndTheOtherClassesKeepTheirLevels()
+        {
+            NodeProfile profile = StartGame();
+            StartTutorialMission(1);
+
+            Execute(profile, ActorType.Player1, 0, 10);
+            Assert.True(Engine.RunUntil(() => Menu.GetXpInLevelOfClass(CharacterClassType.Ninja) == 50));
+            Execute(profile, ActorType.Player1, 0, 10);
+
+            Assert.Equal(2, _results[2].AfterGameXpInfos.Level[Ninja]);
+            Assert.Equal(30, _results[2].AfterGameXpInfos.XpInLevel[Ninja]);
+            Assert.Equal(501, _results[2].LevelUpRewardId);
+            Assert.DoesNotContain(CharacterClassType.Knight, profile.UnlockedClasses);
+            Engine.RunFrames(5);
+            NodeProfile again = LogInAgain();
+            Assert.Equal(new[] { 2, 30 }, new[] { again.Secured.level[Ninja], again.Secured.xpInLevel[Ninja] });
+            Assert.Equal(1, again.Secured.level[(int)CharacterClassType.Wizard]);
         }
 
         [Theory]

@@ -67,7 +67,7 @@ namespace Tests
         }
 
         [Fact]
-        public void LoadLeaderboard_EmptyOrFailed_ShowsItsText_AndUnloadDropsALateAnswer()
+        public void LoadLeaderboard_EmptyOrFailed_ShowsItsText_AndUnloadDropsALateAnswer_ButNotALaterLoad()
         {
             StartGame();
             var panel = BuildPanel();
@@ -84,13 +84,19 @@ namespace Tests
             Assert.Equal(0, _content.childCount);
 
             StartServer();
+            var profile = Menu.ClientProfileSession.Profile;
             Menu.ClientProfileSession.Open(ELoginType.Guest, (sender, args) => { });
-            Assert.True(Engine.RunUntil(() => Menu.ClientProfileSession.Profile.isLoggedIn));
+            Assert.True(Engine.RunUntil(() => Menu.ClientProfileSession.Profile != profile));
             panel.UnloadLeaderboard();
             panel.LoadLeaderboard();
             panel.UnloadLeaderboard();
             Engine.RunFrames(10);
             Assert.Equal(0, _content.childCount);
+            System.Console.WriteLine("DBG loading=" + typeof(LeaderboardPanel).GetField("_isLoadingLeaderboard", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance).GetValue(panel));
+
+            panel.LoadLeaderboard();
+            Assert.Equal("Loading...", _status.text);
+            Assert.True(Engine.RunUntil(() => _content.childCount == 7));
         }
     }
 }

@@ -90,6 +90,22 @@ namespace Tests
         }
 
         [Fact]
+        public void Purchase_RefusedByTheServer_AnswersOnce_AndTheNextPurchaseGetsOnlyItsOwn()
+        {
+            InAppPurchasesHandler store = StartStore();
+
+            store.executePurchase("unsold", 1, Answer);
+            Assert.Equal(Tuple.Create(false, NOSEC.TRANSACTION_FAILED, MSDK.msdk_TransactionStatus.TRS_Error), WaitForAnswer());
+            MSDK.Store_TestPayPurchases(true);
+            store.executePurchase("coins_big", 1, Answer);
+            Assert.Equal(Tuple.Create(true, NOSEC.UNKNOWN, MSDK.msdk_TransactionStatus.TRS_Success), WaitForAnswer(2));
+
+            // Past the 15 s that the trade init is waited for.
+            Engine.RunFrames(400);
+            Assert.Equal(2, _answers.Count);
+        }
+
+        [Fact]
         public void PendingPurchase_NothingToDo_AStoredOneIsExecuted_AndOnceMoreIsAlreadyDone()
         {
             InAppPurchasesHandler store = StartStore();
@@ -145,7 +161,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AnalyticsSession_StartsOnceAfterLogin_EndsOnPause_AndStartsAgainOnResume()
+        public void AnalyticsSession_StartsOnceAfterLogin_EndsOnPause_AndStartsAgainOnResume_WithItsConnectionStamps()
         {
             StartGame();
 
@@ -165,6 +181,11 @@ namespace Tests
 
             Engine.SendApplicationPause(false);
             Assert.Equal(2, Events("START_SESSION").Count);
+
+            // The second end reports the first; both stamps are in the client's unit.
+            Engine.SendApplicationPause(true);
+            var second = Events("END_SESSION")[1].Parameters;
+            Assert.InRange(long.Parse(second["Player_Last_Connection"]) - long.Parse(second["Player_First_Connection"]), 0, 60);
         }
     }
 }

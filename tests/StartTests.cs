@@ -97,9 +97,14 @@ namespace Tests
             Find<NotificationConfig>().AcceptToReceiveNotifications();
             Engine.RunFrames(2);
             profile.IsCurrentQuestDayCompleted = true;
+            // Today's trigger hour has passed: today's reminder goes out at once.
+            Engine.SetField(Find<MobileNotificationScheduler>(), "_todayTriggerDate", DateTime.Now.AddHours(-1));
 
             Engine.SendApplicationPause(true);
-            Assert.Equal(6, MSDK.Notification_GetScheculedLocal().Length);
+            var scheduled = MSDK.Notification_GetScheculedLocal();
+            Assert.Equal(6, scheduled.Length);
+            Assert.Equal(0u, scheduled[3].FireTime);
+            Assert.InRange(scheduled[4].FireTime, 22u * 3600, 23u * 3600);
             Engine.SendApplicationPause(false);
 
             bool disconnected = false;

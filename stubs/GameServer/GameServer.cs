@@ -147,10 +147,21 @@ namespace GameServer
                 case "NotifyTutorialMissionEnd":
                     if ((string)data["result"] == "Win")
                     {
-                        foreach (var key in new[] { "level", "xpInLevel", "globalXp" })
-                            player["secured"][key] = data["xpInfos"][key].DeepClone();
+                        // The report holds only the class that played, the one with a level.
+                        var levels = data["xpInfos"]["level"].AsArray();
+                        for (int i = 0; i < levels.Count; i++)
+                        {
+                            if ((int)levels[i] > 0)
+                            {
+                                foreach (var key in new[] { "level", "xpInLevel", "globalXp" })
+                                    player["secured"][key][i] = (int)data["xpInfos"][key][i];
+                            }
+                        }
+                        var unlocked = player["unlockedClasses"].AsArray();
+                        if ((int)data["missionIndex"] == 3 && !unlocked.Any(c => (string)c == "Knight"))
+                            unlocked.Add("Knight");
                     }
-                    return Data(null);
+                    return Data(player.DeepClone());
                 case "InitPrimaryTrade":
                     if (!_catalogue.Any(p => (string)p["productId"] == (string)data["productId"]))
                         return Error(UNKNOWN_TRADE, "Unknown product");
@@ -234,7 +245,7 @@ namespace GameServer
                 isCurrentQuestDayCompleted = false,
                 publicData = new Dictionary<string, bool>(),
                 collectedRewards = new int[0],
-                counters = new { totalCoins = 0, totalCraftCurrency = 0, packsBought = 0, firstConnectionTimeStamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds() }
+                counters = new { totalCoins = 0, totalCraftCurrency = 0, packsBought = 0, firstConnectionTimeStamp = DateTime.UtcNow.Ticks / TimeSpan.TicksPerSecond }
             };
             return JsonSerializer.SerializeToNode(profile, Options).AsObject();
         }

@@ -42,6 +42,15 @@ namespace Assets.Scripts.NetworkClasses
         public int MissionIndex { get; set; }
         public GameResult Result { get; set; }
         public PlayerXpAndLevelInfos XpInfos { get; set; }
+
+        /// <summary>
+        /// The server answers with the profile as the report left it.
+        /// </summary>
+        [JsonIgnore]
+        public override Type OutputType
+        {
+            get { return typeof(NodeProfile); }
+        }
     }
 
     public class InitPrimaryTradeProfileCommand : ProfileCommand

@@ -107,6 +107,13 @@ namespace Assets.Scripts.NetworkClasses
                 {
                     PendingPurchase.purchaseNumber = ((PrimaryTradeInitOutput)output.data).PurchaseNumber;
                 }
+                // A reported tutorial mission changes the levels and the unlocked classes.
+                var reported = output.data as NodeProfile;
+                if (reported != null)
+                {
+                    Profile.Secured = reported.Secured;
+                    Profile.UnlockedClasses = reported.UnlockedClasses;
+                }
                 if (answer.errorCode == 0 && command is ExecPrimaryTradeProfileCommand && PrimaryTradeCompleted != null)
                 {
                     PrimaryTradeCompleted();

@@ -56,6 +56,8 @@ namespace Assets.Scripts.Mono.Menus
         {
             UnloadProfile();
             ClearLeaderboard();
+            // Its answer will not reach the panel, so a later load can be started again.
+            _isLoadingLeaderboard = false;
         }
 
         /// <summary>
