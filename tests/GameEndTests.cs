@@ -28,14 +28,6 @@ namespace Tests
             Menu.CurrentTutorialMissionStartedArgs = new TutorialMissionStartedArgs { MissionNumber = missionNumber };
         }
 
-        private NodeProfile LogInAgain()
-        {
-            Menu.ClientProfileSession.Open(ELoginType.Guest, (sender, args) => { });
-            NodeProfile profile = Menu.ClientProfileSession.Profile;
-            Assert.True(Engine.RunUntil(() => Menu.ClientProfileSession.Profile != profile));
-            return Menu.ClientProfileSession.Profile;
-        }
-
         [Fact]
         public void FirstTutorialWinOfMission3_GivesXp_LevelsUp_UnlocksTheKnight_CollectsTheReward_AndReportsTheMission()
         {

@@ -45,6 +45,17 @@ namespace Tests
             return Menu.ClientProfileSession.Profile;
         }
 
+        /// <summary>
+        /// A guest login on this device, answered with a new profile.
+        /// </summary>
+        protected static NodeProfile LogInAgain()
+        {
+            NodeProfile profile = Menu.ClientProfileSession.Profile;
+            Menu.ClientProfileSession.Open(ELoginType.Guest, (sender, args) => { });
+            Assert.True(Engine.RunUntil(() => Menu.ClientProfileSession.Profile != profile));
+            return Menu.ClientProfileSession.Profile;
+        }
+
         protected static T Find<T>() where T : UnityEngine.Object
         {
             return UnityEngine.Object.FindObjectOfType<T>();

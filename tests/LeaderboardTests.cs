@@ -84,9 +84,7 @@ namespace Tests
             Assert.Equal(0, _content.childCount);
 
             StartServer();
-            var profile = Menu.ClientProfileSession.Profile;
-            Menu.ClientProfileSession.Open(ELoginType.Guest, (sender, args) => { });
-            Assert.True(Engine.RunUntil(() => Menu.ClientProfileSession.Profile != profile));
+            LogInAgain();
             panel.UnloadLeaderboard();
             panel.LoadLeaderboard();
             panel.UnloadLeaderboard();

@@ -40,14 +40,6 @@ namespace Tests
             return MSDK.AnalyticsEvents.Where(e => e.Name == name).ToList();
         }
 
-        private NodeProfile LogInAgain()
-        {
-            NodeProfile profile = Menu.ClientProfileSession.Profile;
-            Menu.ClientProfileSession.Open(ELoginType.Guest, (sender, args) => { });
-            Assert.True(Engine.RunUntil(() => Menu.ClientProfileSession.Profile != profile));
-            return Menu.ClientProfileSession.Profile;
-        }
-
         [Fact]
         public void Store_ListsTheValidProductsByPriority_AndGivesTheirAmounts()
         {

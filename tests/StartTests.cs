@@ -126,9 +126,7 @@ namespace Tests
             Assert.False(config.HasAcceptedNotification("HasAcceptedOther"));
             Assert.Contains("\"HasAcceptedOther\":false", File.ReadAllText(NotificationFile));
 
-            Menu.ClientProfileSession.Open(ELoginType.Guest, (sender, args) => { });
-            Assert.True(Engine.RunUntil(() => Menu.ClientProfileSession.Profile != null));
-            config.SetProfile(Menu.ClientProfileSession.Profile);
+            config.SetProfile(LogInAgain());
             config.SetMobileNotificationAcceptance("HasAcceptedOther", true);
             Assert.True(config.HasAcceptedNotification("HasAcceptedOther"));
             Assert.Contains("\"HasAcceptedOther\":true", File.ReadAllText(NotificationFile));
@@ -138,8 +136,7 @@ namespace Tests
             var reloaded = UnityEngine.Object.Instantiate(Engine.CreatePrefab("NotificationConfig").AddComponent<NotificationConfig>());
             Engine.Frame();
             Assert.True(reloaded.HasAcceptedNotification("HasAcceptedOther"));
-            Menu.ClientProfileSession.Open(ELoginType.Guest, (sender, args) => { });
-            Assert.True(Engine.RunUntil(() => Menu.ClientProfileSession.Profile.ReadPublicData<bool>("HasAcceptedOther")));
+            Assert.True(LogInAgain().ReadPublicData<bool>("HasAcceptedOther"));
         }
     }
 }
