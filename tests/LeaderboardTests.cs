@@ -90,7 +90,6 @@ namespace Tests
             panel.UnloadLeaderboard();
             Engine.RunFrames(10);
             Assert.Equal(0, _content.childCount);
-            System.Console.WriteLine("DBG loading=" + typeof(LeaderboardPanel).GetField("_isLoadingLeaderboard", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance).GetValue(panel));
 
             panel.LoadLeaderboard();
             Assert.Equal("Loading...", _status.text);
