@@ -40,12 +40,11 @@ public class LocalNotificationHandler : MonoBehaviour
         MSDK.Notification_SetBody(lNotif, messageToShow);
         // seconds is a delay counted from the moment of scheduling.
         MSDK.Notification_SetFireTime(lNotif, seconds);
+        MSDK.Notification_SetIcon(lNotif, "notif_icon");
         // Schedule.
         MSDK.Notification_ScheduleLocal(lNotif);
         // Release.
         MSDK.Notification_ReleaseLocal(lNotif);
-        
-        MSDK.Notification_SetIcon(lNotif, "notif_icon");
 
         // Appears only in MSDK debug mode at log level ALL, DEBUG or INFO.
         MsdkLogger.LogDebugMsg("Notification", "Local notification ["+messageToShow+"] scheduled in "+seconds.ToString()+" seconds.");

@@ -52,8 +52,7 @@ public class MsdkHandler : MonoBehaviour
 
     public void CreateLocalNotification(string title, string message, int seconds, int badgeNumber, int notificationId)
     {
-        // A trigger hour already past today is handed on as no delay.
-        _localNotificationHandler.SetLocalNotification(title, message, (uint)Math.Max(seconds, 0));
+        _localNotificationHandler.SetLocalNotification(title, message, (uint)seconds);
     }
 
     public void CancelAllLocalNotifications()

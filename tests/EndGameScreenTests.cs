@@ -128,7 +128,7 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(GameResult.Win, 0, 0, true)]
+        [InlineData(GameResult.Win, 0, 0, false)]
         [InlineData(GameResult.Win, 5, 5, false)]
         [InlineData(GameResult.Lose, 12, 11, false)]
         public void EndGame_ShareButton_OnlyForAWonRankedGameThatImprovedOrReachedRankZero(GameResult result, int rankBefore, int rankAfter, bool shown)

@@ -74,11 +74,12 @@ namespace Tests
 
             Assert.Equal(2, _results[2].AfterGameXpInfos.Level[Ninja]);
             Assert.Equal(30, _results[2].AfterGameXpInfos.XpInLevel[Ninja]);
+            Assert.Equal(100, _results[2].AfterGameXpInfos.GlobalXp[Ninja]);
             Assert.Equal(501, _results[2].LevelUpRewardId);
             Assert.DoesNotContain(CharacterClassType.Knight, profile.UnlockedClasses);
             Engine.RunFrames(5);
             NodeProfile again = LogInAgain();
-            Assert.Equal(new[] { 2, 30 }, new[] { again.Secured.level[Ninja], again.Secured.xpInLevel[Ninja] });
+            Assert.Equal(new[] { 2, 30, 100 }, new[] { again.Secured.level[Ninja], again.Secured.xpInLevel[Ninja], again.Secured.globalXp[Ninja] });
             Assert.Equal(1, again.Secured.level[(int)CharacterClassType.Wizard]);
         }
 
@@ -87,6 +88,7 @@ namespace Tests
         [InlineData(2, 0, 500, 3, 455, 502)]    // one level-up at most
         [InlineData(3, 80, 0, 4, 18, -1)]       // no reward at level 4
         [InlineData(50, 0, 2000, 50, 559, -1)]  // capped at 50, one below what level 50 needs
+        [InlineData(50, 500, 40, 50, 559, -1)]  // capped too when the rest is less than a level
         public void TutorialWinXp_FollowsTheLevelRules(int level, int xpInLevel, int loserSufferedDamage, int expectedLevel, int expectedXp, int expectedReward)
         {
             NodeProfile profile = StartGame();

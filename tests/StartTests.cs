@@ -71,11 +71,14 @@ namespace Tests
             Engine.SendApplicationPause(false);
 
             Find<NotificationConfig>().AcceptToReceiveNotifications();
+            // As a start on the day before left it: the days still count from the pause.
+            Engine.SetField(Find<MobileNotificationScheduler>(), "_todayTriggerDate", DateTime.Today.AddDays(-1).AddHours(12));
             Engine.SendApplicationPause(true);
 
             var scheduled = MSDK.Notification_GetScheculedLocal();
             Assert.Equal(5, scheduled.Length);
             Assert.All(scheduled, n => Assert.Equal("Reminder", n.Title));
+            Assert.All(scheduled, n => Assert.Equal("notif_icon", n.Icon));
             Assert.Equal(new[] { "Your deck misses you.", "A week away? The arena is waiting.", "Come back and fight again!" }, scheduled.Take(3).Select(n => n.Body));
             // Recalls after 3, 7 and 20 days; quests from tomorrow on, as today's are not done.
             int[] days = { 3, 7, 20, 1, 2 };
@@ -91,20 +94,26 @@ namespace Tests
         }
 
         [Fact]
-        public void Pause_QuestDayDone_RemindsFromToday_AndWithoutProfileOnlyRecalls()
+        public void Pause_QuestDayDone_RemindsFromToday_UnlessItsHourHasPassed_AndWithoutProfileOnlyRecalls()
         {
             NodeProfile profile = StartGame();
             Find<NotificationConfig>().AcceptToReceiveNotifications();
             Engine.RunFrames(2);
             profile.IsCurrentQuestDayCompleted = true;
-            // Today's trigger hour has passed: today's reminder goes out at once.
-            Engine.SetField(Find<MobileNotificationScheduler>(), "_todayTriggerDate", DateTime.Now.AddHours(-1));
+            var scheduler = Find<MobileNotificationScheduler>();
 
+            // Today's trigger hour is still ahead (midnight tonight).
+            scheduler.NotificationHourTrigger = 24;
+            Engine.SendApplicationPause(true);
+            Assert.Equal(6, MSDK.Notification_GetScheculedLocal().Length);
+            Engine.SendApplicationPause(false);
+
+            // Today's trigger hour has passed: the reminders start tomorrow at that hour.
+            scheduler.NotificationHourTrigger = DateTime.Now.Hour;
             Engine.SendApplicationPause(true);
             var scheduled = MSDK.Notification_GetScheculedLocal();
-            Assert.Equal(6, scheduled.Length);
-            Assert.Equal(0u, scheduled[3].FireTime);
-            Assert.InRange(scheduled[4].FireTime, 22u * 3600, 23u * 3600);
+            Assert.Equal(5, scheduled.Length);
+            Assert.InRange(scheduled[3].FireTime, 23u * 3600, 24u * 3600);
             Engine.SendApplicationPause(false);
 
             bool disconnected = false;

@@ -43,10 +43,6 @@ namespace Assets.Scripts
 
         void Start()
         {
-            // Fixed once at start, so the trigger date stays on the start day even if the app runs
-            // past midnight.
-            _todayTriggerDate = DateTime.Today.AddHours(NotificationHourTrigger);
-
             Menu.ClientProfileSession.ProfileReady += OnProfileReady;
             Menu.ClientProfileSession.ProfileDisconnected += OnProfileDisconnected;
         }
@@ -91,6 +87,9 @@ namespace Assets.Scripts
         {
             Debug.Log("[Notification] Application lose focus - BEGIN");
 
+            // Taken at each pause, so a session that runs past midnight counts from the pause day.
+            _todayTriggerDate = DateTime.Today.AddHours(NotificationHourTrigger);
+
             // Recall reminders need no profile, since acceptance comes from the locally saved
             // config.
             ScheduleRecallNotifications();
@@ -115,8 +114,9 @@ namespace Assets.Scripts
                 return;
 
 
-            // Schedule notification starting by today if quest_day is completed, otherwise tomorrow.
-            int initDay = _profile.IsCurrentQuestDayCompleted ? Today : Tomorrow;
+            // Schedule notification starting by today if quest_day is completed and today's trigger
+            // hour is still ahead, otherwise tomorrow.
+            int initDay = _profile.IsCurrentQuestDayCompleted && DateTime.Now < _todayTriggerDate ? Today : Tomorrow;
 
             // Max 3 days of recalls - It does not matter if quests are completed or not.
             for (int i = initDay; i < 3; ++i)

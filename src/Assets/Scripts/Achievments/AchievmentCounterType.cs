@@ -7,6 +7,7 @@ namespace Assets.Scripts.Achievments
 	{
 		None,
 		ConnectToFaceBook,
-		CardCraft
+		CardCraft,
+		Friends
 	}
 }

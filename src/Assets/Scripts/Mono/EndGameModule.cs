@@ -80,6 +80,8 @@ namespace Assets.Scripts.Mono
 
         private void InitRankWidget()
         {
+            if (_rankWidget != null)
+                Destroy(_rankWidget.gameObject);
             _rankWidget = Instantiate(_rankWidgetPrefab);
             _rankWidget.transform.SetParentAsOrigin(_rankWidgetHelper);
 
@@ -89,7 +91,7 @@ namespace Assets.Scripts.Mono
         private void EnableFacebookShareForRank()
         {
             bool hasImprovedRank = _gameResultInfos.AfterGameInfos.Rank < _gameResultInfos.BeforeGameInfos.Rank;
-            bool reached50starsForFirstTime = _gameResultInfos.AfterGameInfos.Rank == 0;
+            bool reached50starsForFirstTime = _gameResultInfos.AfterGameInfos.Rank == 0 && _gameResultInfos.BeforeGameInfos.Rank != 0;
             _facebookShareButton.gameObject.SetActive(HasWon && (reached50starsForFirstTime || hasImprovedRank));
         }
 
@@ -122,6 +124,11 @@ namespace Assets.Scripts.Mono
                 _isWithPanel = true;
                 _earnCurrencyGameObject.SetActive(true);
                 gameObject.GetComponent<Animator>().SetTrigger("HasToDisplayPanel");
+            }
+            else
+            {
+                _isWithPanel = false;
+                _earnCurrencyGameObject.SetActive(false);
             }
         }
 

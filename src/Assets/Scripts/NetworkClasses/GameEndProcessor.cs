@@ -182,6 +182,7 @@ namespace Assets.Scripts.NetworkClasses
 
             infos.Level[currentClassId] = Menu.GetLevelOfClass(endedClass);
             infos.XpInLevel[currentClassId] = Menu.GetXpInLevelOfClass(endedClass);
+            infos.GlobalXp[currentClassId] = Menu.ClientProfileSession.Profile.Secured.globalXp[currentClassId];
         }
 
         private void TutorialMissionEndModified(Object sender, NodeProfileEventArgs e)
@@ -260,7 +261,7 @@ namespace Assets.Scripts.NetworkClasses
             {
                 Debug.Log("Character leveled to max. Resetting to max level.");
                 playerXpAndLevelInfos.Level[classeId] = 50;
-                if (playerXpAndLevelInfos.XpInLevel[classeId] >= xpNeedToLevelUp)
+                if (currentXp + wonXp >= xpNeedToLevelUp)
                 {
                     playerXpAndLevelInfos.XpInLevel[classeId] = xpNeedToLevelUp -1;
                 }

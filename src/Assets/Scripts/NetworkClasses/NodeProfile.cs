@@ -109,6 +109,7 @@ namespace Assets.Scripts.NetworkClasses
     {
         public int[] level;
         public int[] xpInLevel;
+        public int[] globalXp;
     }
 
     public class TrackingCounterData

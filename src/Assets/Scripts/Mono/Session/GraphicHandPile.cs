@@ -28,8 +28,7 @@ namespace Assets.Scripts.Mono.Session
         protected override void Awake()
         {
             base.Awake();
-            // The 4:3 scale is picked once here, so ApplyScaleFactor scaling _zoomedHandCardScale
-            // later does not affect the selected value.
+            // The 4:3 scale is picked once here; ApplyScaleFactor later scales the picked value.
             _selectedZoomedHandCardScale = ScreenUtils.Is43OrAlmost ? _zoomedHandCardScale43 : _zoomedHandCardScale;
         }
 
@@ -140,7 +139,7 @@ namespace Assets.Scripts.Mono.Session
         public override void ApplyScaleFactor(float factor)
         {
             base.ApplyScaleFactor(factor);
-            _zoomedHandCardScale *= factor;
+            _selectedZoomedHandCardScale *= factor;
             _cardsDecalYCoef *= factor;
             _xFactor *= factor;
         }

@@ -119,9 +119,8 @@ namespace Assets.Scripts.Mono.Session
                         _easing = _curvePercent;
                     }
 
-                    // The backward pass feeds the raw cursor to the trail, while the head itself
-                    // moves by the eased value.
-                    m_BCTrail.AddElement(_curvePercent);
+                    // Like the forward pass, the trail gets the eased value the head moves by.
+                    m_BCTrail.AddElement(_easing);
 
                 }
                 else
@@ -233,9 +232,11 @@ namespace Assets.Scripts.Mono.Session
 
             if (_headArrivedCallback != null)
             {
-                _headArrivedCallback();
-                // Cleared after the call so a callback fires at most once per play.
+                UnityAction headArrivedCallback = _headArrivedCallback;
+                // Cleared before the call so a callback fires at most once per play, and a play it
+                // starts keeps its own.
                 _headArrivedCallback = null;
+                headArrivedCallback();
             }
         }
 
@@ -248,8 +249,9 @@ namespace Assets.Scripts.Mono.Session
 
             if (_tailArrivedCallback != null)
             {
-                _tailArrivedCallback();
+                UnityAction tailArrivedCallback = _tailArrivedCallback;
                 _tailArrivedCallback = null;
+                tailArrivedCallback();
             }
         }
     }

@@ -73,8 +73,8 @@ namespace Assets.Scripts.Mono.Session
         public void AnimateProgressBarTo(int level, int xp)
         {
             _xpWidget.AnimateProgressBarTo(level, xp, ProgressbarAnimationCompleteHandler);
-            // The handler is added on every animation, so chained bonus animations subscribe it
-            // again and a level-up can fire the effect more than once.
+            // Removed first, so a chained bonus animation does not subscribe it twice.
+            _xpWidget.LeveledUp -= LevelUpHandler;
             _xpWidget.LeveledUp += LevelUpHandler;
         }
 

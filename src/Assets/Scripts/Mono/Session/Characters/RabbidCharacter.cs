@@ -397,7 +397,7 @@ namespace Assets.Scripts.Mono.Session.Characters
         private void OnAttackStartAnimationEnd(){
             bool attackDirect = _animator.GetInteger(HitIndexKey) == 0 && !_animator.GetBool(HitBlockKey) ;
             bool attackHigh = false;
-            GameSound attackSound  = attackDirect?(attackHigh?GameSound.GamesessionRabbidsAttackHigh:GameSound.GameSessionRabbidsAttackLow):(attackHigh?GameSound.GameSessionRabbidsAttackParryLow:GameSound.GameSessionRabbidsAttackParryHigh);
+            GameSound attackSound  = attackDirect?(attackHigh?GameSound.GamesessionRabbidsAttackHigh:GameSound.GameSessionRabbidsAttackLow):(attackHigh?GameSound.GameSessionRabbidsAttackParryHigh:GameSound.GameSessionRabbidsAttackParryLow);
 
             SoundManager.Instance.PlaySound(attackSound,gameObject);
 
