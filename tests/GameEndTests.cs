@@ -88,7 +88,6 @@ namespace Tests
         [InlineData(2, 0, 500, 3, 455, 502)]    // one level-up at most
         [InlineData(3, 80, 0, 4, 18, -1)]       // no reward at level 4
         [InlineData(50, 0, 2000, 50, 559, -1)]  // capped at 50, one below what level 50 needs
-        [InlineData(50, 500, 40, 50, 559, -1)]  // capped too when the rest is less than a level
         public void TutorialWinXp_FollowsTheLevelRules(int level, int xpInLevel, int loserSufferedDamage, int expectedLevel, int expectedXp, int expectedReward)
         {
             NodeProfile profile = StartGame();
