@@ -91,8 +91,7 @@ public class FacebookShare
 
         //Post the message on facebook
         string action = FacebookShare.unlock_action_key;
-        String pKey = "card";
-        pKey = "vallara_rcg:card"; // Set the actiontype
+        String pKey = "vallara_rcg:card"; // Set the actiontype
 		// The image URL is built from the card id, then the alternate rarity enum name, then the
 		// current language enum name. For example, card 12 gives "Card_12_" followed by those two
 		// names. The share counter and tracking event below are updated as soon as the post is
@@ -145,8 +144,7 @@ public class FacebookShare
 		Dictionary<string, List<string>> UA_tags = new Dictionary<string, List<string>>();
 
 		//Post the message on facebook
-        String pKey = "rank";
-        pKey = "vallara_rcg:rank"; // Set the actiontype
+        String pKey = "vallara_rcg:rank"; // Set the actiontype
 		MsdkHandler.Instance.FacebookPostStoryToWall(
             "reach",
             pKey,
@@ -191,8 +189,7 @@ public class FacebookShare
 		Dictionary<string, List<string>> UA_tags = new Dictionary<string, List<string>>();
 
 		//Post the message on facebook
-        String pKey = "level";
-        pKey = "vallara_rcg:level"; // Set the actiontype
+        String pKey = "vallara_rcg:level"; // Set the actiontype
 		MsdkHandler.Instance.FacebookPostStoryToWall(
             "gain",
             pKey,
@@ -233,8 +230,7 @@ public class FacebookShare
 
 		//Post the message on facebook
 		string action = FacebookShare.unlock_action_key;
-        String pKey = "achievement";
-        pKey = "vallara_rcg:achievement"; // Set the actiontype
+        String pKey = "vallara_rcg:achievement"; // Set the actiontype
 		MsdkHandler.Instance.FacebookPostStoryToWall(
             action,
             pKey,
@@ -277,8 +273,7 @@ public class FacebookShare
 
 		//Post the message on facebook
 		string action = FacebookShare.unlock_action_key;
-        String pKey = "superbwaah";
-        pKey = "vallara_rcg:superbwaah"; // Set the actiontype
+        String pKey = "vallara_rcg:superbwaah"; // Set the actiontype
 		MsdkHandler.Instance.FacebookPostStoryToWall(
             action,
             pKey,
@@ -315,8 +310,7 @@ public class FacebookShare
 
 		//Create the dictionary that will contains the UA tags
 		Dictionary<string, List<string>> UA_tags = new Dictionary<string, List<string>>();
-        String pKey = "friend";
-        pKey = "vallara_rcg:friend"; // Set the actiontype
+        String pKey = "vallara_rcg:friend"; // Set the actiontype
 		MsdkHandler.Instance.FacebookPostStoryToWall(
             "refer", 
             pKey,

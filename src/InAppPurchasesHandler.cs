@@ -47,7 +47,7 @@ public class InAppPurchasesHandler : MonoBehaviour
         if (s_instance == null)
         {
             // Create game object, map script to it and get instance of object.
-            s_instance = (Instantiate(Resources.Load("InAppPurchasesHandler") as GameObject) as GameObject).GetComponent<InAppPurchasesHandler>();
+            s_instance = Instantiate(Resources.Load("InAppPurchasesHandler") as GameObject).GetComponent<InAppPurchasesHandler>();
         }
         return s_instance;
     }
@@ -454,7 +454,7 @@ public class InAppPurchasesHandler : MonoBehaviour
                 // MAT receives the store price as it is. Facebook gets it cast to Int16, so a
                 // price of 4.99 is sent as 4.
                 MATEvent data = new MATEvent("purchase");
-                data.revenue = (double)_product.m_price;
+                data.revenue = _product.m_price;
                 data.currencyCode = _product.m_localCurrency;
                 data.contentType = _product.m_localizedTitle;
                 data.contentId = _product.m_productIdentifier;

@@ -154,8 +154,7 @@ namespace Assets.Scripts
 
         public void Persist()
         {
-            var theThingToSerialize = HasAccepted;
-            string jsonNotificationConfig = Json.Encode(theThingToSerialize);
+            string jsonNotificationConfig = Json.Encode(HasAccepted);
             File.WriteAllText(_filepath, jsonNotificationConfig);
         }
 

@@ -225,8 +225,7 @@ namespace Assets.Scripts.NetworkClasses
 		/// <returns>The structured string corresponding to the Product ID and the objects count</returns>
 		private static string getObjectsId(string id, int count)
 		{
-			string ObjectID = "[" + id + "," + count + "]";
-			return ObjectID;
+			return "[" + id + "," + count + "]";
 		}
 
         #region TrackingEvents
@@ -387,11 +386,6 @@ namespace Assets.Scripts.NetworkClasses
 			get
 			{
 				// Events need a profile that is logged in.
-				if(ClientProfileSession.Profile == null)
-				{
-					return false;
-				}
-
 				if(ClientProfileSession.Profile == null)
 				{
 					return false;

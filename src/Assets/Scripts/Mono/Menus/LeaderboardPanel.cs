@@ -82,13 +82,13 @@ namespace Assets.Scripts.Mono.Menus
                 }
 
                 _leaderboardStatusText.text = string.Empty;
-                Debug.LogFormat("Leaderboard loaded with {0} entries!", new object[] {leaderboard.Entries.Count.ToString()});
+                Debug.LogFormat("Leaderboard loaded with {0} entries!", leaderboard.Entries.Count);
             }
             else
             {
                 // An empty list shows the unavailable message rather than leaving the loading
                 // text.
-                _leaderboardStatusText.text = _leaderboardStatusText.text = Strings.Get(StringID.LEADERBOARD_SCREEN_UNAVAILABLE);
+                _leaderboardStatusText.text = Strings.Get(StringID.LEADERBOARD_SCREEN_UNAVAILABLE);
             }
         }
 
@@ -112,10 +112,7 @@ namespace Assets.Scripts.Mono.Menus
 
         private void AddLeaderboardEntry(LeaderboardEntry entry)
         {
-            int position = entry.position;
-            int rank = entry.rank;
-            int stars = entry.stars;
-            string entryText = string.Format("#{0} {1} - RANK {2} ({3} stars)", new object[] {position.ToString(), entry.username, rank.ToString(), stars.ToString()});
+            string entryText = string.Format("#{0} {1} - RANK {2} ({3} stars)", entry.position, entry.username, entry.rank, entry.stars);
             // The requesting player's own row is highlighted in green.
             Color entryColor = entry.requester ? Color.green : Color.white;
             AddLeaderboardEntry(entryText, entryColor, TextAnchor.MiddleLeft);

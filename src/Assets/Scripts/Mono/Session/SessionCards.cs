@@ -97,7 +97,7 @@ namespace Assets.Scripts.Mono.Session
     {
       // The card is spawned far off to the left so it stays out of view until the hand pile places
       // it.
-      GraphicCard3d graphicCard = Instantiate(_graphicCardPrefab, new Vector3(-1000f, 0f, 0f), Quaternion.identity) as GraphicCard3d;
+      GraphicCard3d graphicCard = Instantiate(_graphicCardPrefab, new Vector3(-1000f, 0f, 0f), Quaternion.identity);
       if (graphicCard != null) {
         graphicCard.Initialize(logicCard);
         _graphicHand.AddCard(graphicCard);

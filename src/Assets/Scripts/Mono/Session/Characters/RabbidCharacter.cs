@@ -205,7 +205,7 @@ namespace Assets.Scripts.Mono.Session.Characters
         /// Effects are created inactive; LaunchFx and ActivateGuardFx switch them on when needed.
         /// </summary>
         private GameObject InstantiateFx(GameObject prefab, Transform fxParent) {
-            GameObject fx = UnityEngine.Object.Instantiate(prefab) as GameObject;
+            GameObject fx = UnityEngine.Object.Instantiate(prefab);
             fx.transform.SetParentAsOrigin(fxParent);
             fx.SetActive(false);
             return fx;
@@ -418,7 +418,7 @@ namespace Assets.Scripts.Mono.Session.Characters
         public void AttachWeapon(GameObject weaponPrefab) {
             DetachWeapon();
 
-            _currentWeapon = Instantiate(weaponPrefab) as GameObject;
+            _currentWeapon = Instantiate(weaponPrefab);
             if (null != _currentWeapon) {
                 // The local transform is reset so the weapon sits exactly on WeaponHelper's
                 // origin.
@@ -677,7 +677,7 @@ namespace Assets.Scripts.Mono.Session.Characters
             FX_Status fxStatus = AssetLoadingUtilities.LoadStatusFxPrefab(status);
 
             if(fxStatus != null) {
-                _statusFx = Instantiate(fxStatus) as FX_Status;
+                _statusFx = Instantiate(fxStatus);
                 _statusFx.Play();
 
                 _statusFx.transform.SetParent(parent);
@@ -726,7 +726,7 @@ namespace Assets.Scripts.Mono.Session.Characters
             GameObject loadedFxObject = AssetLoadingUtilities.LoadStatFxPrefab(rabbidStat);
             if (loadedFxObject != null) {
 
-                GameObject fxObject = UnityEngine.Object.Instantiate(loadedFxObject) as GameObject;
+                GameObject fxObject = UnityEngine.Object.Instantiate(loadedFxObject);
                 fxObject.transform.SetParentAsOrigin(transform);
 
                 StartCoroutine(CoPlayFx(fxObject, graphicEvent));
