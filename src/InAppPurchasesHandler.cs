@@ -715,7 +715,7 @@ public class InAppPurchasesHandler : MonoBehaviour
                 sendCallback(false, NOSEC.TRANSACTION_FAILED, "Transaction failed: No task output.", MSDK.msdk_TransactionStatus.TRS_Error);
             }
         }
-        else if (args.errorCode == 16785490)
+        else if (args.errorCode == (int)NOSEC.PURCHASE_ALREADY_DONE)
         {
             _pendingTransaction.status = 0xFF;
             cps.PendingPurchase = null;

@@ -55,7 +55,7 @@ namespace Assets.Scripts.Mono.Session
             // z of -1 pulls the zoomed card in front of the others, which sit at z = idx * 2.
             graphicCard.transform.localPosition =new Vector3(graphicCard.transform.localPosition.x, 52f, -1f);
             graphicCard.transform.rotation = Quaternion.identity;
-            graphicCard.ChangeLayer(10);
+            graphicCard.ChangeLayer((int)PhysicLayer.PannedCard);
             _zoomedCard = graphicCard.gameObject;
 
             // Running tweens are stopped so a rearrange does not drag the zoomed card back into
@@ -74,7 +74,7 @@ namespace Assets.Scripts.Mono.Session
         public void UnZoomCard(GraphicCard3d graphicCard)
         {
             graphicCard.Unzoom();
-            graphicCard.ChangeLayer(8);
+            graphicCard.ChangeLayer((int)PhysicLayer.HandCard);
             graphicCard.transform.localScale = new Vector3(_cardScale, _cardScale, _cardScale);
             // Cleared before rearranging so MoveCardTo no longer skips this card.
             _zoomedCard = null;

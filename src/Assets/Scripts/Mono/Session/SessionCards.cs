@@ -235,9 +235,9 @@ namespace Assets.Scripts.Mono.Session
       GraphicCard3d graphicCard = FindHandCard(logicCard);
       if (graphicCard != null) {
         graphicCard.gameObject.RemoveInteractiveComponents();
-        // Layer 10 is applied to the whole hierarchy, so the card renders on that layer while it
-        // is shown for discarding.
-        graphicCard.gameObject.SetLayerRecursively(10);
+        // The panned-card layer is applied to the whole hierarchy, so the card renders on that
+        // layer while it is shown for discarding.
+        graphicCard.gameObject.SetLayerRecursively((int)PhysicLayer.PannedCard);
         // Any tween still running on this card is stopped first, so its move does not combine with
         // the discard move.
         iTween.Stop(graphicCard.gameObject);
