@@ -403,18 +403,18 @@ public class InAppPurchasesHandler : MonoBehaviour
         {
             Logger.Log(">>>>>>>>>>>> executePurchaseCoroutine 2i");
             MSDK.msdk_PrimaryStoreItem pstItem = purchaseResult.item;
-            MSDK.msdk_IAPProduct _product = pstItem.storePack;
-            Logger.Log(">>>>>>>>>>>> executePurchaseCoroutine 2k sp.m_ubiTransactionId=" + _product.m_ubiTransactionId);
+            MSDK.msdk_IAPProduct storePack = pstItem.storePack;
+            Logger.Log(">>>>>>>>>>>> executePurchaseCoroutine 2k sp.m_ubiTransactionId=" + storePack.m_ubiTransactionId);
             // A store success without a transaction id is treated as a failure.
-            if (!String.IsNullOrEmpty(_product.m_ubiTransactionId))
+            if (!String.IsNullOrEmpty(storePack.m_ubiTransactionId))
             {
                 Debug.Log("Transaction success");
                 Logger.Log(">>>>>>>>>>>> executePurchaseCoroutine 2l");
 
                 // # 3 register transaction id to dynamic store datacenter
                 pst.status = 0x7F;
-                pst.productId = _product.m_productIdentifier;
-                pst.transactionId = _product.m_ubiTransactionId;
+                pst.productId = storePack.m_productIdentifier;
+                pst.transactionId = storePack.m_ubiTransactionId;
 
                 Logger.Log(">>>>>>>>>>>> executePurchaseCoroutine 3");
 
@@ -454,20 +454,20 @@ public class InAppPurchasesHandler : MonoBehaviour
                 // MAT receives the store price as it is. Facebook gets it cast to Int16, so a
                 // price of 4.99 is sent as 4.
                 MATEvent data = new MATEvent("purchase");
-                data.revenue = _product.m_price;
-                data.currencyCode = _product.m_localCurrency;
-                data.contentType = _product.m_localizedTitle;
-                data.contentId = _product.m_productIdentifier;
-                data.transactionState = (Int32)_product.m_productStatus;
-                data.receipt = _product.m_ubiTransactionId;
+                data.revenue = storePack.m_price;
+                data.currencyCode = storePack.m_localCurrency;
+                data.contentType = storePack.m_localizedTitle;
+                data.contentId = storePack.m_productIdentifier;
+                data.transactionState = (Int32)storePack.m_productStatus;
+                data.receipt = storePack.m_ubiTransactionId;
 
                 MATWrapper.GetInstance().TrackPurchaseEvent(data);
 
                 // SEND FB purchase event
                 MSDK.Analytics_AddParamFbInt(MSDK.MSDK_FACEBOOK_EVENT.EVT_Purchased, MSDK.MSDK_FACEBOOK_PARAM.PARAM_Success,
-                    (Int16)_product.m_price);
+                    (Int16)storePack.m_price);
                 MSDK.Analytics_AddParamFbString(MSDK.MSDK_FACEBOOK_EVENT.EVT_Purchased, MSDK.MSDK_FACEBOOK_PARAM.PARAM_Currency,
-                    _product.m_localCurrency);
+                    storePack.m_localCurrency);
 
                 // Track Purchase Event
                 MSDK.Analytics_TrackFbEvent(MSDK.MSDK_FACEBOOK_EVENT.EVT_Purchased);
@@ -757,9 +757,9 @@ public class InAppPurchasesHandler : MonoBehaviour
                 _primaryStoreProduct.Add(item);
             }
         }
-        var rpcArr = _primaryStoreProduct.ToArray();
-        Array.Sort(rpcArr, (x, y) => { return x.Priority - y.Priority; });
-        _primaryStoreProduct = new List<PrimaryStoreProduct>(rpcArr);
+        var sortedProducts = _primaryStoreProduct.ToArray();
+        Array.Sort(sortedProducts, (x, y) => { return x.Priority - y.Priority; });
+        _primaryStoreProduct = new List<PrimaryStoreProduct>(sortedProducts);
 
         return _primaryStoreProduct;
     }

@@ -129,11 +129,11 @@ namespace Assets.Scripts
             }
         }
 
-        private void RemapDumbResultFromJsonSerializerIntoDictionnary(object thingsList)
+        private void RemapDumbResultFromJsonSerializerIntoDictionnary(object decodedJson)
         {
             // The JSON must hold an object whose values are all booleans; any other shape throws
             // here.
-            Dictionary<string, object> dictionnary = (Dictionary<string, object>)thingsList;
+            Dictionary<string, object> dictionnary = (Dictionary<string, object>)decodedJson;
             foreach (var element in dictionnary)
             {
                 // Add throws on duplicate keys, so this relies on the dictionary being empty on

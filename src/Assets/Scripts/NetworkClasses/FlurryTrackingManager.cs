@@ -280,8 +280,8 @@ namespace Assets.Scripts.NetworkClasses
 			string systemOS = UnityEngine.SystemInfo.operatingSystem; // "Android OS 4.1.1 / API-16 (JRO03H/543291638)";
 
 			opSystem = systemOS.Remove(0, 11); // Removes "Android OS "
-			int ftraIndex = opSystem.IndexOf(' ');
-			opSystem = "Android " + opSystem.Substring(0, ftraIndex); // "Android 4.1.1";
+			int firstSpaceIndex = opSystem.IndexOf(' ');
+			opSystem = "Android " + opSystem.Substring(0, firstSpaceIndex); // "Android 4.1.1";
 			
 			startSession.Operating_System = opSystem;
 

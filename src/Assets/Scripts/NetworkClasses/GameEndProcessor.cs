@@ -229,41 +229,41 @@ namespace Assets.Scripts.NetworkClasses
             Array.Copy(playerResults.BeforeGameXpInfos.Level, afterXpInfos.Level,
                         playerResults.BeforeGameXpInfos.Level.Length);
 
-            SetXpandLevelInfo(afterXpInfosWithoutBonus, classId, currentGlobalXp, wonXp, currentXpInLevel, currentLevel);
-            SetXpandLevelInfo(afterXpInfos, classId, currentGlobalXp, wonXpWithBonus, currentXpInLevel, currentLevel);
+            SetXpAndLevelInfo(afterXpInfosWithoutBonus, classId, currentGlobalXp, wonXp, currentXpInLevel, currentLevel);
+            SetXpAndLevelInfo(afterXpInfos, classId, currentGlobalXp, wonXpWithBonus, currentXpInLevel, currentLevel);
         }
 
         /// <summary>
         /// Adds the experience to one class and applies at most one level-up, whatever the amount
         /// gained.
         /// </summary>
-        private static void SetXpandLevelInfo(PlayerXpAndLevelInfos playerXpAndLevelInfos, Int32 classeId, Int32 currentGlobalXp, Int32 wonXp,
+        private static void SetXpAndLevelInfo(PlayerXpAndLevelInfos playerXpAndLevelInfos, Int32 classId, Int32 currentGlobalXp, Int32 wonXp,
                                        Int32 currentXp, Int32 currentLevel)
         {
-            playerXpAndLevelInfos.GlobalXp[classeId] = currentGlobalXp + wonXp;
-            playerXpAndLevelInfos.XpInLevel[classeId] = currentXp + wonXp;
-            playerXpAndLevelInfos.Level[classeId] = currentLevel;
+            playerXpAndLevelInfos.GlobalXp[classId] = currentGlobalXp + wonXp;
+            playerXpAndLevelInfos.XpInLevel[classId] = currentXp + wonXp;
+            playerXpAndLevelInfos.Level[classId] = currentLevel;
 
             Int32 xpNeedToLevelUp = Globals.XpNeedToLevelUp(currentLevel);
             Debug.Log("XP need to level up : " + xpNeedToLevelUp);
             // Leftover experience carries into the next level, e.g. 90 + 30 with 100 needed gives
             // level +1 and 20 xp.
-            if (playerXpAndLevelInfos.XpInLevel[classeId] >= xpNeedToLevelUp)
+            if (playerXpAndLevelInfos.XpInLevel[classId] >= xpNeedToLevelUp)
             {
-                playerXpAndLevelInfos.Level[classeId]++;
-                playerXpAndLevelInfos.XpInLevel[classeId] -= xpNeedToLevelUp;
+                playerXpAndLevelInfos.Level[classId]++;
+                playerXpAndLevelInfos.XpInLevel[classId] -= xpNeedToLevelUp;
                 Debug.Log("Character has level up !");
-                Debug.Log("Character level :" + playerXpAndLevelInfos.Level[classeId]);
+                Debug.Log("Character level :" + playerXpAndLevelInfos.Level[classId]);
             }
             // Level is capped at 50; experience at the cap is held one below the amount the
             // previous level needed.
-            if (playerXpAndLevelInfos.Level[classeId] > 50)
+            if (playerXpAndLevelInfos.Level[classId] > 50)
             {
                 Debug.Log("Character leveled to max. Resetting to max level.");
-                playerXpAndLevelInfos.Level[classeId] = 50;
+                playerXpAndLevelInfos.Level[classId] = 50;
                 if (currentXp + wonXp >= xpNeedToLevelUp)
                 {
-                    playerXpAndLevelInfos.XpInLevel[classeId] = xpNeedToLevelUp -1;
+                    playerXpAndLevelInfos.XpInLevel[classId] = xpNeedToLevelUp -1;
                 }
             }
         }
